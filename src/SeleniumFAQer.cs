@@ -87,7 +87,7 @@ namespace FAQer
                 );
 
             // The ncr path requests the non-country-specific search page.
-            chrome.Navigate().GoToUrl("https://google.com/ncr");
+            chrome.Navigate().GoToUrl(Environment.GetEnvironmentVariable("FAQER_SEARCH_URL") ?? "https://google.com/ncr");
             chrome.FindElementByName("q").SendKeys(keyword);
             chrome.FindElementByName("q").SendKeys(Keys.Enter);
             // This fixed five-second wait gives the results and the related-question panel time to
