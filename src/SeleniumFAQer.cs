@@ -157,10 +157,11 @@ namespace FAQer
                 
             }
             
-            // The keyword is used directly as the file name. The file is overwritten if it already
-            // exists.
-            File.WriteAllText(keyword+".html", strhtml.ToString());
-            Console.WriteLine("OUR MAGIC DONE.\n HERE IS YOUR RESULT " + AppContext.BaseDirectory+"\\"+ keyword + ".html", System.Drawing.Color.Red);
+            // The keyword is the file name, with each character that a file name can't hold
+            // replaced by "_". The file is overwritten if it already exists.
+            string filename = string.Join("_", keyword.Split(Path.GetInvalidFileNameChars())) + ".html";
+            File.WriteAllText(filename, strhtml.ToString());
+            Console.WriteLine("OUR MAGIC DONE.\n HERE IS YOUR RESULT {0}", Directory.GetCurrentDirectory()+"\\"+ filename, System.Drawing.Color.Red);
         }
         public static void kill()
         {

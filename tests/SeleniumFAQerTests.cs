@@ -8,13 +8,13 @@ namespace FAQer.Tests
 {
     public class SeleniumFAQerTests
     {
-        static string Generate(string keyword, int count)
+        static string Generate(string keyword, int count, string filename = null)
         {
             using (var standIns = new StandIns("1000"))
             {
                 Environment.SetEnvironmentVariable("FAQER_SEARCH_URL", standIns.SearchUrl);
                 SeleniumFAQer.googleQnA(keyword, count, "https://aff.example/go");
-                return File.ReadAllText(keyword + ".html");
+                return File.ReadAllText(filename ?? keyword + ".html");
             }
         }
 
@@ -43,6 +43,13 @@ namespace FAQer.Tests
             string html = Generate("GREEN tea", 4);
             Assert.Single(Regex.Matches(html, "<h3>"));
             Assert.Contains("<h3>Does green tea have caffeine?</h3><br/>Yes, about a third of the caffeine of coffee.<br/>", html);
+        }
+
+        [Fact]
+        public void KeywordThatNoFileNameCanHoldIsWrittenUnderASafeName()
+        {
+            string html = Generate("24/7", 1, "24_7.html");
+            Assert.Contains("<h3>Can you drink coffee 24/7?</h3><br/>Not without losing sleep.<br/>", html);
         }
 
         [Fact]
