@@ -132,11 +132,12 @@ namespace FAQer
                     }
 
 
-                    foreach (var r in removables)
+                    foreach (var r in removables.Select(path => htmldoc.DocumentNode.SelectSingleNode(path)).ToList())
                     {
-                        // Each stored path is resolved again before removal. Each class
-                        // contributes at most its first match.
-                        htmldoc.DocumentNode.SelectSingleNode(r).Remove();
+                        // The stored paths are all resolved before the first removal, so an
+                        // earlier removal can't shift a later path. Each class contributes at most
+                        // its first match.
+                        r.Remove();
                     }
                     questionhtml = questionhtml + htmldoc.DocumentNode.InnerHtml + "<br/>";
                     // The question text is reused as the link text, and every link points to the
