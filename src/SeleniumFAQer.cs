@@ -101,7 +101,7 @@ namespace FAQer
                 try
                 {
                     // Clicking expands the i-th question so its answer markup is present.
-                    chrome.FindElementByXPath("//div[" + i.ToString() + "]/g-accordion-expander/div/div").Click();
+                    chrome.FindElementByXPath("//div[@class='related-question-pair'][" + i.ToString() + "]/g-accordion-expander/div/div").Click();
                     questionhtml = "<h3>" + chrome.FindElementByXPath("//div[@class='related-question-pair'][" + i.ToString() + "]/g-accordion-expander/div/div").Text + "</h3><br/>";
                     var answersrchtml = chrome.FindElementByXPath("//div[@class='related-question-pair'][" + i.ToString() + "]/g-accordion-expander/div/div/div/div[@class='mod']").GetAttribute("innerHTML");
                     HtmlAgilityPack.HtmlDocument htmldoc = new HtmlAgilityPack.HtmlDocument();
