@@ -105,7 +105,6 @@ namespace FAQer
                     questionhtml = "<h3>" + chrome.FindElementByXPath("//div[@class='related-question-pair'][" + i.ToString() + "]/g-accordion-expander/div/div").Text + "</h3><br/>";
                     var answersrchtml = chrome.FindElementByXPath("//div[@class='related-question-pair'][" + i.ToString() + "]/g-accordion-expander/div/div/div/div[@class='mod']").GetAttribute("innerHTML");
                     HtmlAgilityPack.HtmlDocument htmldoc = new HtmlAgilityPack.HtmlDocument();
-                    HtmlAgilityPack.HtmlWeb web = new HtmlAgilityPack.HtmlWeb();
                     List<string> removables = new List<string>();
                     htmldoc.LoadHtml(answersrchtml);
                     var node = htmldoc.DocumentNode.SelectSingleNode("//div[@class='ZGh7Vc']");
